@@ -1,0 +1,56 @@
+using System.IO.Compression;
+using AssetShards;
+using GTFlow.Core;
+using GTFlow.Core.Managers;
+using HarmonyLib;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GTFlow.Tests;
+
+// The plug-in loaded once, in a game folder made here, and the game's calls made as the example makes them.
+public class PluginTests {
+
+    static readonly string Folder = Directory.CreateTempSubdirectory("gtflow").FullName;
+    static readonly string LoadLog, SetupLog;
+
+    static PluginTests() {
+        File.WriteAllText(Path.Combine(Folder, "revision.txt"), "12345");
+        string bundles = Directory.CreateDirectory(Path.Combine(Folder, "BepInEx/config/GTFlow/AssetBundles")).FullName;
+        Bundle(Path.Combine(bundles, "mod"), "Assets/Mod/Crate.prefab", "Assets/Mod/Shared.mat");
+        Bundle(Path.Combine(bundles, "other"), "Assets/Mod/Shared.mat");
+        File.WriteAllText(Path.Combine(bundles, "notes.txt"), "no bundle");
+        string banks = Directory.CreateDirectory(Path.Combine(Folder, "BepInEx/config/GTFlow/SoundBanks")).FullName;
+        File.WriteAllBytes(Path.Combine(banks, "good.bnk"), [.. "BKHD"u8, 16, 0, 0, 0, 0, 0, 0, 0, 42, 0, 0, 0]);
+        File.WriteAllText(Path.Combine(banks, "bad.bnk"), "no bank");
+
+        BepInEx.Paths.GameRootPath = Folder;
+        LoadLog = Capture(new Entry().Load);
+        SetupLog = Capture(AssetShardManager.Setup);
+    }
+
+    static void Bundle(string path, params string[] assets) {
+        using var zip = ZipFile.Open(path, ZipArchiveMode.Create);
+        foreach (var asset in assets) zip.CreateEntry(asset);
+    }
+
+    static string Capture(Action action) {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try {
+            action();
+        } finally {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    [Fact]
+    public void LoadReadsTheRevisionAndPatchesTheGame() {
+        Assert.Equal(12345u, Entry.GameRevision);
+        Assert.Contains("Game revision 12345 does not match target revision 21989!", LoadLog);
+        var patches = Harmony.GetPatchInfo(typeof(AssetShardManager).GetMethod(nameof(AssetShardManager.Setup)));
+        Assert.Contains(patches.Postfixes, patch => patch.PatchMethod.Name == "SetupPostfix");
+    }
+}
