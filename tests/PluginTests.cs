@@ -53,4 +53,13 @@ public class PluginTests {
         var patches = Harmony.GetPatchInfo(typeof(AssetShardManager).GetMethod(nameof(AssetShardManager.Setup)));
         Assert.Contains(patches.Postfixes, patch => patch.PatchMethod.Name == "SetupPostfix");
     }
+
+    [Fact]
+    public void ResourcesLoadServesCustomAssets() {
+        var crate = CustomAssetManager.GetAsset("assets/mod/crate.prefab");
+        Assert.NotNull(crate);
+        string log = Capture(() => Assert.Same(crate, UnityEngine.Resources.Load("Assets/Mod/Crate.prefab", null)));
+        Assert.Contains("Replaced Assets/Mod/Crate.prefab with custom asset", log);
+        Assert.Null(UnityEngine.Resources.Load("gui/none", null));
+    }
 }

@@ -12,6 +12,7 @@ internal static class Patch_Resources {
 
     [HarmonyPatch(nameof(Resources.Load), 
         new Type[] { typeof(string), typeof(Il2CppSystem.Type) })]
+    [HarmonyPrefix]
     internal static bool LoadPrefix(ref Object __result, string path, Type systemTypeInstance) {
         if (!CustomAssetManager.TryGetAsset(path, out var asset))
             return true;
