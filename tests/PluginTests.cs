@@ -55,11 +55,41 @@ public class PluginTests {
     }
 
     [Fact]
+    public void SetupRegistersTheBundlesAssets() {
+        Assert.Contains("assets/mod/crate.prefab", CustomAssetManager.AssetNames);
+        Assert.Same(CustomAssetManager.GetAsset("assets/mod/crate.prefab"), AssetShardManager.s_loadedAssetsLookup["ASSETS/MOD/CRATE.PREFAB"]);
+        Assert.Contains("Failed to load AssetBundle notes!", SetupLog);
+        Assert.Contains("Skipped asset assets/mod/shared.mat since it already exists!", SetupLog);
+        Assert.Same(CustomAssetManager.GetAsset("assets/mod/shared.mat"), AssetShardManager.s_loadedAssetsLookup["ASSETS/MOD/SHARED.MAT"]);
+    }
+
+    [Fact]
     public void ResourcesLoadServesCustomAssets() {
         var crate = CustomAssetManager.GetAsset("assets/mod/crate.prefab");
         Assert.NotNull(crate);
         string log = Capture(() => Assert.Same(crate, UnityEngine.Resources.Load("Assets/Mod/Crate.prefab", null)));
         Assert.Contains("Replaced Assets/Mod/Crate.prefab with custom asset", log);
         Assert.Null(UnityEngine.Resources.Load("gui/none", null));
+    }
+
+    [Fact]
+    public void StartupAssetsLoadedLogsBundlesAndLoadsBanks() {
+        string log = Capture(AssetShardManager.OnStartupAssetsLoaded.Invoke);
+        Assert.Contains($"Loaded AssetBundle mod[2]{Environment.NewLine}| assets/mod/crate.prefab", log);
+        Assert.Contains("Failed loading AssetBundle at " + Path.Combine(Folder, "BepInEx/config/GTFlow/AssetBundles/notes.txt"), log);
+        Assert.Contains("AkSoundEngine: loaded SoundBank 42", log);
+        Assert.Contains("Failed to load SoundBank " + Path.Combine(Folder, "BepInEx/config/GTFlow/SoundBanks/bad.bnk"), log);
+    }
+
+    [Fact]
+    public void RegistryFindsAssetsInAnyCase() {
+        var crate = CustomAssetManager.GetAsset("ASSETS/Mod/Crate.prefab");
+        Assert.NotNull(crate);
+        Assert.False(CustomAssetManager.AddAsset("Assets/Mod/CRATE.prefab", new UnityEngine.Object()));
+        Assert.True(CustomAssetManager.TryGetAsset("assets/MOD/crate.prefab", out var found));
+        Assert.Same(crate, found);
+        Assert.Same(crate, CustomAssetManager.GetAsset<UnityEngine.Object>("Assets/Mod/Crate.prefab"));
+        Assert.Null(CustomAssetManager.GetAsset<UnityEngine.AssetBundle>("assets/mod/crate.prefab"));
+        Assert.Equal(["extra", "assets/mod/crate.prefab", "assets/mod/shared.mat"], CustomAssetManager.AssetUnion(["extra", "assets/mod/crate.prefab"]));
     }
 }
