@@ -1,4 +1,5 @@
 // Stand-in for BepInEx, the plug-in loader (BepInEx 6, IL2CPP): only the members GTFlow calls.
+using System.Reflection;
 using BepInEx.Logging;
 
 namespace BepInEx {
@@ -18,7 +19,7 @@ namespace BepInEx {
 namespace BepInEx.IL2CPP {
 
     public abstract class BasePlugin {
-        protected BasePlugin() => Log = new ManualLogSource(GetType().GetCustomAttributes(typeof(BepInPlugin), false).Cast<BepInPlugin>().Single().Name);
+        protected BasePlugin() => Log = new ManualLogSource(GetType().GetCustomAttribute<BepInPlugin>().Name);
         public ManualLogSource Log { get; }
         public abstract void Load();
     }
