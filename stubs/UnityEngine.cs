@@ -28,7 +28,6 @@ public class AssetBundle : Object {
     }
 
     public Il2CppStringArray GetAllAssetNames() => new(assetNames);
-    public Il2CppStringArray AllAssetNames() => new(assetNames);
 
     public Object LoadAsset(string name) => assetNames.Contains(name) ? new Object { name = name } : null;
 }

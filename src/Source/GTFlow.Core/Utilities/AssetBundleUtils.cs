@@ -9,7 +9,7 @@ public static class AssetBundleUtils {
 
     public static string ToString(this AssetBundle bundle) {
 
-        string[] assets = bundle.AllAssetNames();
+        string[] assets = bundle.GetAllAssetNames();
 
         var sb = new StringBuilder($"AssetBundle {bundle.name}[{assets.Length}]");
         for (int i = 0, j = assets.Length; i < j; ++i) {
