@@ -36,7 +36,7 @@ public class Entry : BasePlugin {
 
         Harmony harmony = new Harmony(GUID);
         harmony.PatchAll(Assembly.GetExecutingAssembly());
-        AssetShards.AssetShardManager.OnStartupAssetsLoaded += (Il2CppSystem.Action)new Action(OnStartupAssetsLoaded);
+        AssetShards.AssetShardManager.OnStartupAssetsLoaded += new Action(OnStartupAssetsLoaded);
     }
 
     void OnStartupAssetsLoaded() {
