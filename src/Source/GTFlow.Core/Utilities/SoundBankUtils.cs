@@ -8,7 +8,7 @@ public static class SoundBankUtils {
     public static void LoadBanksInDir(string dirPath) {
         var bankPaths = FindBanksInDir(dirPath);
         foreach (var bankPath in bankPaths) {
-            if (!LoadFromFile(bankPath, out var id)) {
+            if (!LoadFromFile(bankPath, out _)) {
                 Entry.Log.LogError($"Failed to load SoundBank {bankPath}");
                 continue;
             }
